@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using DragonBones;
 using UnityEngine;
 using Xunit;
@@ -20,6 +21,7 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         Host.Reset();
+        Probe.made.Clear();
         UnityEngine.Random.InitState(7);
     }
 
@@ -44,6 +46,12 @@ public abstract class GameTest : IDisposable
         UnityArmatureComponent armature = on.gameObject.AddComponent<UnityArmatureComponent>();
         armature.LoadData(on.name, new[] { "slot" }, animations);
         return armature;
+    }
+
+    /// <summary>An armature whose animations all last half a second.</summary>
+    protected static UnityArmatureComponent Bones(Component on, params string[] animations)
+    {
+        return Armature(on, animations.Select(a => (a, 0.5f)).ToArray());
     }
 
     protected static AudioClip Clip(float seconds = 1, string name = "clip")
@@ -120,4 +128,12 @@ public abstract class GameTest : IDisposable
         finally { Console.SetOut(console); }
         return log.ToString();
     }
+}
+
+/// <summary>Put on a prefab, it tells the test of each clone that Instantiate makes.</summary>
+public class Probe : MonoBehaviour
+{
+    public static readonly List<Probe> made = new List<Probe>();
+
+    void Awake() { made.Add(this); }
 }
