@@ -451,4 +451,300 @@ public class SongTests : GameTest
         Run(1.1f);
         At(new Vector2(-5, 0), wolf);
     }
+
+    EG06_Donkey Donkey(float actionDelay)
+    {
+        EG06_Donkey donkey = Prop<EG06_Donkey>("donkey");
+        donkey.dragonbone = Bones(donkey, "6_1", "6_2", "6_3", "6_4", "6_5", "6_6");
+        donkey.walkSpeed = 2;
+        donkey.runSpeed = 4;
+        donkey.anotherSidePos = new Vector2(4, 0);
+        donkey.runAwayPos = new Vector2(-4, 0);
+        donkey.minActionDelay = donkey.maxActionDelay = actionDelay;
+        donkey.eatPoint = Obj("mouth", 1, 1);
+        return donkey;
+    }
+
+    [Fact]
+    public void EG06DonkeyReactsWhenIdleAndEatsFoodDroppedByItsMouth()
+    {
+        EG06_Donkey donkey = Donkey(100);
+        EG06_Food food = Prop<EG06_Food>("food", -3, -3);
+        food.donkey = donkey;
+        food.targetPoint = donkey.eatPoint;
+        food.range = 1;
+        food.dragOrder = 10;
+        food.spriteRenderer.sortingOrder = 2;
+        EG06_Item item = Prop<EG06_Item>("item");
+        item.triggerName = "Jump";
+        Run(0.02f);
+
+        Tap(donkey);
+        Assert.Contains(Animation(donkey.dragonbone), new[] { "6_2", "6_3" });
+        Drag(food, new Vector2(1.2f, 1));
+        Run(0.6f);
+        At(new Vector2(-3, -3), food);
+        Assert.Equal(2, food.spriteRenderer.sortingOrder);
+        Assert.Equal("6_1", Animation(donkey.dragonbone));
+
+        Drag(food, new Vector2(0.5f, 1));
+        At(new Vector2(1, 1), food);
+        Assert.Equal("6_6", Animation(donkey.dragonbone));
+        Assert.Equal(10, food.spriteRenderer.sortingOrder);
+        Run(0.6f);
+        Assert.False(food.gameObject.activeSelf);
+        Assert.Equal("6_1", Animation(donkey.dragonbone));
+        Assert.Empty(sounds);
+        Run(0.3f);
+        Assert.Equal("donkey", Assert.Single(sounds).clip.name);
+
+        Tap(item);
+        item.gameObject.SendMessage("PlayAudioEffect");
+        Run(0.02f);
+        Assert.True(item.animator.GetBool("Jump"));
+        Assert.Equal("item", sounds[1].clip.name);
+    }
+
+    [Fact]
+    public void EG06DonkeyWalksOrRunsOnItsOwnAndComesBack()
+    {
+        EG06_Donkey donkey = Donkey(1);
+        Run(1.2f);
+        Assert.Contains(Animation(donkey.dragonbone), new[] { "6_4", "6_5" });
+        Assert.True(donkey.moveTo.IsMoving);
+        Run(1);
+        Assert.NotEqual(0f, donkey.transform.position.x);
+        Run(0.2f);
+        Run(12, () => { if (Animation(donkey.dragonbone) == "6_1") { Assert.False(donkey.moveTo.IsMoving); } });
+    }
+
+    [Fact]
+    public void EG07DuckSwimsAgainAndATapShowsTheNextNumber()
+    {
+        EG07_Duck duck = Prop<EG07_Duck>("duck");
+        duck.numbers = Prop<EG07_Numbers>("numbers");
+        GameObject number = Host.Prefab("number");
+        duck.numbers.numberPrefabs = number.AddComponent<SpriteRenderer>();
+        number.AddComponent<Probe>();
+        duck.numbers.sprites = new[] { Sprite("1"), Sprite("2"), Sprite("3") };
+        duck.dragonbone = Bones(duck, "7_4", "7_5");
+        duck.minMoveSpeed = duck.maxMoveSpeed = 2;
+        duck.targetPosition = new Vector2(4, 0);
+        Run(1);
+        Assert.Contains(Animation(duck.dragonbone), new[] { "7_4", "7_5" });
+        Assert.Equal(2f, duck.transform.position.x, 0.1f);
+        Run(1.2f);
+        Assert.True(duck.transform.position.x < 0.5f);
+
+        for (int i = 0; i < 4; i++)
+        {
+            duck.transform.position = new Vector2(i, 0);
+            Tap(duck);
+            At(Vector2.zero, duck);
+        }
+        Assert.Equal(new[] { "1", "2", "3", "1" }, Probe.made.ConvertAll(p => p.GetComponent<SpriteRenderer>().sprite.name));
+        At(new Vector2(3, 0), Probe.made[3]);
+        Run(0.02f);
+        Assert.Equal("duck", sounds[0].clip.name);
+    }
+
+    [Fact]
+    public void EG07OldManAppearsTalksSmilesOnATapAndGoesOnRedo()
+    {
+        EG07_OldMan man = Prop<EG07_OldMan>("man");
+        man.dragonbone = Bones(man, "7_1", "7_2", "7_3");
+        man.appearTime = 1;
+        man.talkTime = 2;
+        man.appearPosition = new Vector2(0, 3);
+        Run(0.02f);
+        man.Play();
+        Run(1.1f);
+        Assert.Equal("7_1", Animation(man.dragonbone));
+        Run(1);
+        At(new Vector2(0, 3), man);
+        Assert.Equal("7_2", Animation(man.dragonbone));
+        Tap(man);
+        Assert.Equal("7_2", Animation(man.dragonbone));
+        Run(13);
+        Assert.Equal("7_1", Animation(man.dragonbone));
+        Tap(man);
+        Assert.Equal("7_3", Animation(man.dragonbone));
+        Run(0.6f);
+        Assert.Equal("7_1", Animation(man.dragonbone));
+        Assert.Equal("man", Assert.Single(sounds).clip.name);
+        man.Redo();
+        Run(1.1f);
+        At(Vector2.zero, man);
+    }
+
+    [Fact]
+    public void EG08ToyThrowsStarsIntoItsRectsEachAboveTheLastAndTappedStarsFall()
+    {
+        EG08_Toy toy = Prop<EG08_Toy>("toy");
+        toy.dragonbone = Bones(toy, "toy", "toy_click");
+        GameObject prefab = Host.Prefab("star");
+        toy.starPrefab = prefab.AddComponent<EG08_Star>();
+        toy.starPrefab.dragonbone = Bones(toy.starPrefab, "star_stand", "star_dance", "star_blink", "star_click");
+        toy.starPrefab.parabolicTo = prefab.AddComponent<IParabolicTo>();
+        toy.starPrefab.endOrder = 50;
+        prefab.AddComponent<Probe>();
+        toy.rects = new[] { new Rect(0, 5, 2, 1), new Rect(5, 5, 2, 1) };
+        toy.parent = Obj("sky");
+        toy.startPoint = Obj("hand", 0, 1);
+        toy.starOrder = 10;
+        toy.audioEffects = new[] { Clip() };
+        Run(0.02f);
+
+        Tap(toy);
+        Tap(toy);
+        Assert.Equal("toy_click", Animation(toy.dragonbone));
+        EG08_Star[] stars = { Probe.made[0].GetComponent<EG08_Star>(), Probe.made[1].GetComponent<EG08_Star>() };
+        Assert.Equal(new[] { 10, 11 }, new[] { stars[0].SortingOrder, stars[1].SortingOrder });
+        Assert.Same(toy.parent, stars[0].transform.parent);
+        AnimationState idle = stars[0].dragonbone.animation.lastAnimationState;
+        Run(1.1f);
+        Assert.Equal("toy", Animation(toy.dragonbone));
+        foreach (EG08_Star star in stars)
+        {
+            Vector2 at = star.transform.position;
+            Assert.True(at.y >= 5 && at.y <= 6 && (at.x >= 0 && at.x <= 2 || at.x >= 5 && at.x <= 7), "star at " + at);
+        }
+        Run(2);
+        Assert.NotSame(idle, stars[0].dragonbone.animation.lastAnimationState);
+
+        Vector2 from = stars[0].transform.position;
+        Tap(stars[0]);
+        Assert.Equal(50, stars[0].SortingOrder);
+        Run(4);
+        Assert.Equal("star_click", Animation(stars[0].dragonbone));
+        Assert.Equal(from.y - 7, stars[0].transform.position.y, 0.01f);
+    }
+
+    [Fact]
+    public void EG09BoatRowsWithinItsBoundsWithTheOarClamped()
+    {
+        EG09_Boat boat = Prop<EG09_Boat>("boat");
+        boat.minX = -2;
+        boat.maxX = 2;
+        boat.speed = 1;
+        boat.oar = Obj("oar", 0, 1).gameObject;
+        boat.oar.transform.parent = boat.transform;
+        boat.oarMinAngle = 200;
+        boat.oarMaxAngle = 300;
+        Host.Press(boat.gameObject, Vector2.zero);
+        Host.DragTo(new Vector2(10, 1));
+        Run(1);
+        Assert.Equal(1f, boat.transform.position.x, 0.05f);
+        Assert.Equal(270f, boat.oar.transform.eulerAngles.z, 0.5f);
+        Run(2);
+        Assert.Equal(2f, boat.transform.position.x);
+        Host.DragTo(new Vector2(-10, 1));
+        Run(5);
+        Host.Release();
+        Assert.Equal(-2f, boat.transform.position.x);
+        Assert.Equal(200f, boat.oar.transform.eulerAngles.z, 0.01f);
+    }
+
+    [Fact]
+    public void EG09LettersShowAndHideAtTheirTimesInEachRowsSlots()
+    {
+        EG09_LetterCtrl ctrl = Prop<EG09_LetterCtrl>("letters");
+        ctrl.letters = new[] { Sprite("a"), Sprite("b"), Sprite("c") };
+        ctrl.letterTop = new[] { Prop<EG09_Letter>("top0", 0), Prop<EG09_Letter>("top1", 1) };
+        ctrl.letterBottom = new[] { Prop<EG09_Letter>("bottom0", 0, -2) };
+        foreach (EG09_Letter letter in new[] { ctrl.letterTop[0], ctrl.letterTop[1], ctrl.letterBottom[0] })
+        {
+            letter.targetPosition = (Vector2)letter.transform.position + new Vector2(0, 1);
+        }
+        ctrl.operates = new[]
+        {
+            new EG09_LetterCtrl.Operate { time = 0.5f, type = EG09_LetterCtrl.OperateType.TopShow, spriteIndex = 0 },
+            new EG09_LetterCtrl.Operate { time = 1, type = EG09_LetterCtrl.OperateType.TopShow, spriteIndex = 1 },
+            new EG09_LetterCtrl.Operate { time = 1.5f, type = EG09_LetterCtrl.OperateType.TopShow, spriteIndex = 2 },
+            new EG09_LetterCtrl.Operate { time = 1.5f, type = EG09_LetterCtrl.OperateType.BottomShow, spriteIndex = 1 },
+            new EG09_LetterCtrl.Operate { time = 2.5f, type = EG09_LetterCtrl.OperateType.TopHide, spriteIndex = 1 },
+        };
+        Run(0.02f);
+        ctrl.Play();
+        Run(1.2f);
+        At(new Vector2(0, 1), ctrl.letterTop[0]);
+        Assert.Equal("b", ctrl.letterTop[1].SpriteLetter.name);
+        Run(1);
+        Assert.Equal("c", ctrl.letterTop[0].SpriteLetter.name);
+        Assert.Equal("b", ctrl.letterBottom[0].SpriteLetter.name);
+        At(new Vector2(0, -1), ctrl.letterBottom[0]);
+        Run(1);
+        At(new Vector2(1, 0), ctrl.letterTop[1]);
+        ctrl.Redo();
+        Run(0.6f);
+        At(Vector2.zero, ctrl.letterTop[0]);
+        At(new Vector2(0, -2), ctrl.letterBottom[0]);
+
+        Tap(ctrl.letterTop[0]);
+        Run(0.02f);
+        Assert.True(ctrl.letterTop[0].animator.GetBool("Click"));
+        Assert.Equal("top0", Assert.Single(sounds).clip.name);
+    }
+
+    EG10_Girl Girl()
+    {
+        EG10_Girl girl = Prop<EG10_Girl>("girl");
+        girl.dragonbone = Bones(girl, "10_1", "10_2", "10_3", "10_4", "10_5", "10_6", "10_7");
+        girl.minPosX = -3;
+        girl.maxPosX = 3;
+        girl.moveSpeed = 2;
+        girl.hidePosition = new Vector2(5, 2);
+        return girl;
+    }
+
+    [Fact]
+    public void EG10GirlFallsAndGetsUpWhenTappedWhileIdle()
+    {
+        EG10_Girl girl = Girl();
+        Run(0.1f);
+        Assert.Equal("10_2", Animation(girl.dragonbone));
+        Tap(girl);
+        Assert.Equal("10_5", Animation(girl.dragonbone));
+        Run(0.6f);
+        Tap(girl);
+        Assert.Equal("10_6", Animation(girl.dragonbone));
+        Run(0.5f);
+        Assert.Equal("10_7", Animation(girl.dragonbone));
+        Run(1.5f);
+        Assert.Equal("10_2", Animation(girl.dragonbone));
+        Assert.Single(sounds);
+    }
+
+    [Fact]
+    public void EG10GirlSheltersFromTheRainAndComesBack()
+    {
+        EG10_Girl girl = Girl();
+        bool sheltered = false, rained = false, back = false;
+        Run(40, () =>
+        {
+            rained |= girl.effectRain.isPlaying;
+            sheltered |= (Vector2)girl.transform.position == girl.hidePosition && Animation(girl.dragonbone) == "10_4";
+            back |= sheltered && !girl.effectRain.isPlaying && girl.transform.position.y == 0 && Animation(girl.dragonbone) == "10_2";
+        });
+        Assert.True(rained && sheltered && back);
+    }
+
+    [Fact]
+    public void EG10MouseAndMailBoxReactToTapsAndTheirEvents()
+    {
+        EG10_Mouse mouse = Prop<EG10_Mouse>("mouse");
+        mouse.dragonbone = Bones(mouse, "10_8", "10_9");
+        EG10_MailBox mailBox = Prop<EG10_MailBox>("mailbox");
+        Run(0.02f);
+        Tap(mouse);
+        Tap(mailBox);
+        mouse.gameObject.SendMessage("PlayAnimation");
+        Assert.Contains(Animation(mouse.dragonbone), new[] { "10_8", "10_9" });
+        Run(0.6f);
+        Assert.False(mouse.dragonbone.animation.isPlaying);
+        mailBox.gameObject.SendMessage("PlayAudioEffect");
+        Run(0.02f);
+        Assert.True(mouse.animator.GetBool("Click") && mailBox.animator.GetBool("Click"));
+        Assert.Equal(new[] { "mouse", "mailbox" }, sounds.ConvertAll(s => s.clip.name));
+    }
 }
