@@ -20,7 +20,6 @@ namespace UnityEngine
         }
 
         public void SetTrigger(int id) { parameters[id] = true; }
-        public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
         public void SetBool(int id, bool value) { parameters[id] = value; }
         public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
 
@@ -70,11 +69,10 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture, rect = rect, name = texture.name };
+            return new Sprite { texture = texture, name = texture.name };
         }
     }
 
@@ -85,9 +83,7 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Material(Shader shader) { this.shader = shader; }
-
-        public Shader shader { get; private set; }
+        public Material(Shader shader) { }
     }
 
     public enum RigidbodyType2D
@@ -107,12 +103,12 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public RigidbodyType2D bodyType;
-        public float mass = 1;
         internal Vector2 velocity;
 
+        /// <summary>The body's mass is 1.</summary>
         public void AddForce(Vector2 force, ForceMode2D mode)
         {
-            velocity += mode == ForceMode2D.Impulse ? force / mass : force * Time.deltaTime / mass;
+            velocity += mode == ForceMode2D.Impulse ? force : force * Time.deltaTime;
         }
 
         internal void Simulate(float deltaTime)

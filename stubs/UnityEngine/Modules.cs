@@ -51,8 +51,7 @@ namespace UnityEngine.SceneManagement
 
     public enum LoadSceneMode
     {
-        Single = 0,
-        Additive = 1
+        Single = 0
     }
 
     /// <summary>Scenes of the build list that the host part sets; a load switches at the end of the frame.</summary>

@@ -26,6 +26,9 @@ namespace UnityEngine
 
         public static implicit operator bool(Object o) { return o != null; }
 
+        public override bool Equals(object other) { return ReferenceEquals(this, other); }
+        public override int GetHashCode() { return base.GetHashCode(); }
+
         /// <summary>Clones the whole object, the component's or the game object's, with its children.</summary>
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent = null) where T : Object
         {
