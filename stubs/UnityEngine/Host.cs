@@ -73,7 +73,7 @@ namespace UnityEngine
             {
                 if (at > time + 1e-6) { continue; }
                 destroys.Remove((obj, at));
-                DestroyNow(obj);
+                DestroyNow((GameObject)obj);
             }
             if (pendingScene >= 0) { SwitchScene(); }
             Input.keysDown.Clear();
@@ -215,18 +215,8 @@ namespace UnityEngine
             foreach (Transform child in go.transform.children) { Halt(child.gameObject); }
         }
 
-        static void DestroyNow(Object obj)
+        static void DestroyNow(GameObject go)
         {
-            GameObject go = obj as GameObject;
-            if ((object)go == null)
-            {
-                Component component = (Component)obj;
-                if (component.destroyed) { return; }
-                if (component.awoken) { Call(component, "OnDestroy", null); }
-                component.destroyed = true;
-                component.owner.components.Remove(component);
-                return;
-            }
             if (go.destroyed) { return; }
             foreach (Transform child in go.transform.children.ToArray()) { DestroyNow(child.gameObject); }
             Halt(go);

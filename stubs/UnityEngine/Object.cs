@@ -35,14 +35,11 @@ namespace UnityEngine
             return (T)Host.Clone(original, position, rotation, parent);
         }
 
-        /// <summary>Destroys the object at the end of the frame, or <paramref name="t"/> seconds later.</summary>
+        /// <summary>Destroys the game object at the end of the frame, or <paramref name="t"/> seconds later.</summary>
         public static void Destroy(Object obj, float t = 0) { Host.destroys.Add((obj, Host.time + t)); }
 
-        public static void DontDestroyOnLoad(Object target)
-        {
-            GameObject go = target as GameObject ?? ((Component)target).gameObject;
-            go.keep = true;
-        }
+        /// <summary>The game destroys and keeps whole game objects only.</summary>
+        public static void DontDestroyOnLoad(Object target) { ((GameObject)target).keep = true; }
 
         public override string ToString() { return name; }
     }
