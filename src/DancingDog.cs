@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 
 /// <summary>
 /// Plays a sequence of DragonBones animations from an XML config in step with music loaded from
@@ -87,10 +88,8 @@ public class DancingDog : MonoBehaviour {
             for (int i = 0; i < xnl.Count; i++)
             {
                 animationClip.animationName =   xnl[i]["name"].InnerText;
-                // float.Parse uses the current culture, so a decimal comma locale can read "1.5"
-                // differently from the file's format.
-                animationClip.animationLength = float.Parse(xnl[i]["length"].InnerText);
-                animationClip.timeScale =       float.Parse(xnl[i]["timescale"].InnerText);
+                animationClip.animationLength = float.Parse(xnl[i]["length"].InnerText, CultureInfo.InvariantCulture);
+                animationClip.timeScale =       float.Parse(xnl[i]["timescale"].InnerText, CultureInfo.InvariantCulture);
 
                 animationClips.Add(animationClip);
             }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using DragonBones;
@@ -284,6 +285,26 @@ public class MenuTests : GameTest
         Assert.Equal("spin", Animation(dog.dragonbone));
         Run(0.2f);
         Assert.Equal("wait", Animation(dog.dragonbone));
+    }
+
+    [Fact]
+    public void DancingDogReadsItsConfigsNumbersWithADotInAnyLanguage()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            DancingDog dog = DancingDog(string.Format(Config, "dog").Replace("<length>1</length><timescale>1<", "<length>3</length><timescale>1.5<"),
+                "wait", "talk", "hop", "spin");
+            Run(0.04f);
+            Assert.Equal("hop", Animation(dog.dragonbone));
+            Assert.Equal(1.5f, dog.dragonbone.animation.timeScale);
+            Run(1.9f);
+            Assert.Equal("hop", Animation(dog.dragonbone));
+            Run(0.2f);
+            Assert.Equal("spin", Animation(dog.dragonbone));
+        }
+        finally { CultureInfo.CurrentCulture = culture; }
     }
 
     [Fact]
