@@ -46,7 +46,7 @@ namespace UnityEngine
                     Call(c, "Start", null);
                 }
             }
-            if (held != null) { held.SendMessage("OnMouseDrag"); }
+            if (held != null) { SendMouse(held, "OnMouseDrag"); }
             foreach (Component c in LiveComponents())
             {
                 if (!c.started || !c.owner.activeInHierarchy || c is Behaviour b && !b.enabled) { continue; }
@@ -92,7 +92,7 @@ namespace UnityEngine
             Input.mousePosition = screenPosition;
             if (!go.activeInHierarchy) { return; }
             held = go;
-            go.SendMessage("OnMouseDown");
+            SendMouse(go, "OnMouseDown");
         }
 
         /// <summary>Moves the held pointer.</summary>
@@ -102,7 +102,14 @@ namespace UnityEngine
         {
             GameObject go = held;
             held = null;
-            if (go != null && go.activeInHierarchy) { go.SendMessage("OnMouseUp"); }
+            if (go != null) { SendMouse(go, "OnMouseUp"); }
+        }
+
+        /// <summary>Sends a mouse message to the scripts of an active object that have it; as in the engine, none need to.</summary>
+        static void SendMouse(GameObject go, string message)
+        {
+            if (!go.activeInHierarchy) { return; }
+            foreach (Component c in go.components.ToArray()) { Call(c, message, null); }
         }
 
         /// <summary>Presses a key for the next frame.</summary>
