@@ -128,6 +128,8 @@ public class DancingDog : MonoBehaviour {
             catch
             {
                 Debug.LogError("load xml config error");
+                animationClips = null;
+                isDancing = false;
                 yield break;
             }
         }
@@ -159,6 +161,7 @@ public class DancingDog : MonoBehaviour {
         }
 
         isDancing = false;
+        dragonbone.animation.timeScale = 1;
         dragonbone.animation.Play(animationWait);
     }
 

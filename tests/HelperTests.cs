@@ -123,6 +123,8 @@ public class HelperTests : GameTest
         tip.TipClick(Obj("button", -1, -1).gameObject);
         Assert.False(tip.parabolicTo.IsMoving);
         At(new Vector2(-1, -1), tip);
+        tip.Stop();
+        Assert.False(tip.IsActing);
     }
 
     [Fact]

@@ -285,6 +285,7 @@ public class MenuTests : GameTest
         Assert.Equal("spin", Animation(dog.dragonbone));
         Run(0.2f);
         Assert.Equal("wait", Animation(dog.dragonbone));
+        Assert.Equal(1f, dog.dragonbone.animation.timeScale);
     }
 
     [Fact]

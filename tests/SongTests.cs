@@ -575,6 +575,18 @@ public class SongTests : GameTest
         man.Redo();
         Run(1.1f);
         At(Vector2.zero, man);
+
+        man.Play();
+        Run(0.5f);
+        man.Redo();
+        Run(2);
+        At(Vector2.zero, man);
+        Assert.Equal("7_1", Animation(man.dragonbone));
+        man.Play();
+        Run(2.5f);
+        man.Redo();
+        Tap(man);
+        Assert.Equal("7_3", Animation(man.dragonbone));
     }
 
     [Fact]
@@ -705,7 +717,9 @@ public class SongTests : GameTest
         Assert.Equal("10_2", Animation(girl.dragonbone));
         Tap(girl);
         Assert.Equal("10_5", Animation(girl.dragonbone));
+        Vector2 fellAt = girl.transform.position;
         Run(0.6f);
+        At(fellAt, girl);
         Tap(girl);
         Assert.Equal("10_6", Animation(girl.dragonbone));
         Run(0.5f);

@@ -120,7 +120,7 @@ namespace zalredor
 
             // Holding at the limit for more than holdTime seconds, e.g. 0.8 s, pulls it out; the
             // timer only runs while dragging at the limit.
-            if (((Vector2)transform.position - orgPosition).magnitude >= maxOffset)
+            if (transform.position.y - orgPosition.y >= maxOffset)
             {
                 timer += Time.deltaTime;
                 if(timer > holdTime)

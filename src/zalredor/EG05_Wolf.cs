@@ -66,6 +66,7 @@ namespace zalredor
             // Random.Range with ints excludes the upper bound, so any index from 0 to Length-1 can
             // be picked; an empty array has no entry to pick.
             currentCurve = curves[Random.Range(0, curves.Length)];
+            isHitable = false;
             transform.position = currentCurve.startPosition;
             dragonbone.animation.Play(normalAnimation, -1);
             moveTo.MoveTo(currentCurve.startPosition + currentCurve.direction, 1f, IMoveTo.Mode.World);

@@ -42,6 +42,13 @@ namespace zalredor
         /// </summary>
         public void Redo()
         {
+            CancelInvoke();
+            if (currentAction != null)
+            {
+                StopCoroutine(currentAction);
+            }
+            isInteracting = false;
+            dragonbone.animation.Play(driftAnimation, -1);
             DisAppear();
         }
 

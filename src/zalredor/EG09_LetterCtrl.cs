@@ -43,9 +43,9 @@ namespace zalredor
 
 		public void TopHide(int index)
 		{
-			// Any index above the row length hides every slot and rewinds the cursor. Redo and
-			// _Play pass 100 for this, so a row needs fewer than 100 slots.
-			if(index > letterTop.Length)
+			// Any index from the row length up hides every slot and rewinds the cursor. Redo and
+			// _Play pass 100 for this, so a row needs at most 100 slots.
+			if(index >= letterTop.Length)
 			{
 				for (int i = 0; i < letterTop.Length; i++) {
 					letterTop[i].PopBack();
@@ -59,7 +59,7 @@ namespace zalredor
 		}
 		public void BottomHide(int index)
 		{
-			if(index > letterBottom.Length)
+			if(index >= letterBottom.Length)
 			{
 				for (int i = 0; i < letterBottom.Length; i++) {
 					letterBottom[i].PopBack();

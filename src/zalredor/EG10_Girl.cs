@@ -108,6 +108,7 @@ namespace zalredor
 		IEnumerator _Interact()
 		{
 			state = ActionState.Interact;
+			moveTo.Stop();
 			AudioPlayer.GetInstance().PlayAudio(this, audioEffectFall, -1.0f, 0.0f,1.0f);
 			dragonbone.animation.Play(fallDownAnimation,1);
 			while (dragonbone.animation.isPlaying == true)

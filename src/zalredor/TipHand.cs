@@ -50,6 +50,7 @@ namespace zalredor
             {
                 StopCoroutine(currentCoroutine);
             }
+            isActing = false;
             effectClick.Stop();
             effectClick.Clear();
             hand.SetActive(false);
@@ -80,8 +81,8 @@ namespace zalredor
             isActing = true;
             WaitForSeconds delay = new WaitForSeconds(loopDelay);
             if (startDelay > 0f) { yield return new WaitForSeconds(startDelay); }
-            // With times < 0 the loop never ends, and isActing stays true until another hint
-            // replaces this one.
+            // With times < 0 the loop never ends, and isActing stays true until Stop or another
+            // hint ends this one.
             for (int i = 0; times < 0 || i < times; i++)
             {
                 yield return _TipClick(position, time);
