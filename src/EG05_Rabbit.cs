@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class EG05_Rabbit : DBAnimation
 {
-    private const string normalAniamtion = "5_1";
+    private const string normalAnimation = "5_1";
     private const string danceAnimation = "5_2";
     private const string laughAnimation = "5_4";
     private const string talkAnimation = "5_3";
@@ -14,7 +14,7 @@ public class EG05_Rabbit : DBAnimation
     private void OnMouseDown()
     {
         // Dances twice on tap, then goes back to the normal animation.
-        PlayAnimation(danceAnimation, 2, normalAniamtion);
+        PlayAnimation(danceAnimation, 2, normalAnimation);
     }
 
     /// <summary>
@@ -22,7 +22,7 @@ public class EG05_Rabbit : DBAnimation
     /// </summary>
     public void Laugh()
     {
-        PlayAnimation(laughAnimation, 1, normalAniamtion);
+        PlayAnimation(laughAnimation, 1, normalAnimation);
     }
 
     /// <summary>
@@ -30,7 +30,7 @@ public class EG05_Rabbit : DBAnimation
     /// </summary>
     public void Sit()
     {
-        PlayAnimation(sitAnimation, 3, normalAniamtion);
+        PlayAnimation(sitAnimation, 3, normalAnimation);
     }
 
     /// <summary>
@@ -38,6 +38,6 @@ public class EG05_Rabbit : DBAnimation
     /// </summary>
     public void Talk()
     {
-        PlayAnimation(talkAnimation, 2, normalAniamtion);
+        PlayAnimation(talkAnimation, 2, normalAnimation);
     }
 }

@@ -85,8 +85,8 @@ public class EG_UI : MonoBehaviour
     {
         yield return _PlayAudio();
         // Next from scene 11 gives (11-2+1)%10+2 = 2, which wraps back to the first song.
-        int preSceneIndex = (SceneManager.GetActiveScene().buildIndex - EG_Congfigs.songStartBid + 1) % EG_Congfigs.songCount + EG_Congfigs.songStartBid;
-        SceneManager.LoadScene(preSceneIndex);
+        int nextSceneIndex = (SceneManager.GetActiveScene().buildIndex - EG_Congfigs.songStartBid + 1) % EG_Congfigs.songCount + EG_Congfigs.songStartBid;
+        SceneManager.LoadScene(nextSceneIndex);
     }
 
     IEnumerator _OnRedoDown()

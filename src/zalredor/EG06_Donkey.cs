@@ -31,7 +31,7 @@ namespace zalredor
         /// the idle loop.
         /// </summary>
         private string[] actions;
-        private string[] interactAniamtions;
+        private string[] interactAnimations;
         private bool isActing;
         private IEnumerator playAction;
 
@@ -44,7 +44,7 @@ namespace zalredor
         {
             orgPosition = transform.position;
             actions = new string[] { "Walk", "Run" };
-            interactAniamtions = new string[] { smileAnimation, hitAnimation };
+            interactAnimations = new string[] { smileAnimation, hitAnimation };
             playAction = PlayAction();
             StartCoroutine(playAction);
         }
@@ -192,7 +192,7 @@ namespace zalredor
             }
             isActing = true;
             StopCoroutine(playAction);
-            dragonbone.animation.Play(interactAniamtions[Random.Range(0, interactAniamtions.Length)], 1);
+            dragonbone.animation.Play(interactAnimations[Random.Range(0, interactAnimations.Length)], 1);
             while (dragonbone.animation.isPlaying)
             {
                 yield return null;

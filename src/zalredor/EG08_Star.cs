@@ -8,7 +8,7 @@ namespace zalredor
     public class EG08_Star : MonoBehaviour
     {
         private const string standAnimation = "star_stand";
-        private const string danceAniamtion = "star_dance";
+        private const string danceAnimation = "star_dance";
         private const string blinkAnimation = "star_blink";
         private const string clickAnimation = "star_click";
         public DragonBones.UnityArmatureComponent dragonbone;
@@ -29,7 +29,7 @@ namespace zalredor
 
         private void Start()
         {
-            animations = new string[] { standAnimation, danceAniamtion, blinkAnimation };
+            animations = new string[] { standAnimation, danceAnimation, blinkAnimation };
             // Picks a random idle animation every 3 seconds, starting at once.
             InvokeRepeating("ChangeAnimation", 0f, 3f);
         }

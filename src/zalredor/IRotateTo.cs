@@ -31,17 +31,17 @@ namespace zalredor
         IEnumerator _RotateTo(float rotationAngle, float time)
         {
             isRotating = true;
-            float tiemr = 0;
+            float timer = 0;
             // The start angle is read from eulerAngles, so it is always between 0 and 360. Going
             // from 350 to 0 turns back 350°, not forward 10°.
             float oldEulerAngleZ = transform.eulerAngles.z;
             Vector3 newEulerAngle = transform.eulerAngles;
-            while (tiemr < time)
+            while (timer < time)
             {
                 // The timer advances before the Lerp, so the last frame reaches t ≥ 1, which
                 // clamps to exactly rotationAngle.
-                tiemr += Time.deltaTime;
-                newEulerAngle.z = Mathf.Lerp(oldEulerAngleZ, rotationAngle, tiemr / time);
+                timer += Time.deltaTime;
+                newEulerAngle.z = Mathf.Lerp(oldEulerAngleZ, rotationAngle, timer / time);
                 transform.eulerAngles = newEulerAngle;
                 yield return null;
             }

@@ -18,16 +18,16 @@ namespace zalredor
         bool isScaling = false;
         public bool IsScaling { get { return isScaling; } }
 
-        IEnumerator currentRotateCoroutine;
+        IEnumerator currentScaleCoroutine;
 
         /// <summary>
         /// A new scale cancels the running one and starts from the current scale.
         /// </summary>
         public void ScaleTo(Vector2 targetScale, float time)
         {
-            if (isScaling) { StopCoroutine(currentRotateCoroutine); }
-            currentRotateCoroutine = _ScaleTo(targetScale, time);
-            StartCoroutine(currentRotateCoroutine);
+            if (isScaling) { StopCoroutine(currentScaleCoroutine); }
+            currentScaleCoroutine = _ScaleTo(targetScale, time);
+            StartCoroutine(currentScaleCoroutine);
         }
 
         IEnumerator _ScaleTo(Vector2 targetScale, float time)
