@@ -171,7 +171,7 @@ namespace zalredor
             dragonbone.animation.Play(eatAnimation, 1);
             yield return new WaitForSeconds(0.5f);
             // The food is hidden half a second in, while the eat animation is still playing.
-            food.gameObject.SetActive(false);
+            food.SetActive(false);
             while (dragonbone.animation.isPlaying)
             {
                 yield return null;

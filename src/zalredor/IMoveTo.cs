@@ -58,20 +58,19 @@ namespace zalredor
         {
             isMoving = true;
             float timer = 0;
-            // mode == 0 means Mode.World. Z is saved so that the 2D interpolation leaves depth
-            // untouched.
-            float oldPosZ = (mode == 0 ? transform.position : transform.localPosition).z;
-            Vector2 oldPosition = mode == 0 ? transform.position : transform.localPosition;
+            // Z is saved so that the 2D interpolation leaves depth untouched.
+            float oldPosZ = (mode == Mode.World ? transform.position : transform.localPosition).z;
+            Vector2 oldPosition = mode == Mode.World ? transform.position : transform.localPosition;
             // This ends on exact equality. It still terminates because Lerp clamps t to 1, so the
             // final frame lands on the target exactly.
-            while (targetPosition != (Vector2)(mode == 0 ? transform.position : transform.localPosition))
+            while (targetPosition != (Vector2)(mode == Mode.World ? transform.position : transform.localPosition))
             {
-                Vector3 newPosition = (Vector2.Lerp(oldPosition, targetPosition, timer / time));
+                Vector3 newPosition = Vector2.Lerp(oldPosition, targetPosition, timer / time);
                 newPosition.z = oldPosZ;
                 // The position is written before the timer advances, so the first frame uses t =
                 // 0.
-                if (mode == 0) { newPosition = transform.position = newPosition; }
-                else { newPosition = transform.localPosition = newPosition; }
+                if (mode == Mode.World) { transform.position = newPosition; }
+                else { transform.localPosition = newPosition; }
                 timer += Time.deltaTime;
                 yield return null;
             }

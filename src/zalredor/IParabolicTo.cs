@@ -93,8 +93,7 @@ namespace zalredor
             // When velocity and gravity point the same way the arc never returns to zero, so the
             // flight time is infinite.
             if (velocity * gravity > 0) { return float.PositiveInfinity; }
-            float h = Mathf.Abs(velocity / gravity);
-            return 2 * h;
+            return 2 * Mathf.Abs(velocity / gravity);
         }
 
         void Start()

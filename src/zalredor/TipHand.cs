@@ -205,7 +205,7 @@ namespace zalredor
             isActing = true;
             WaitForSeconds delay = new WaitForSeconds(loopDelay);
             if (startDelay > 0f) { yield return new WaitForSeconds(startDelay); }
-            for (int i = 0; times < 0 || (times < 0 || i < times); i++)
+            for (int i = 0; times < 0 || i < times; i++)
             {
                 yield return _TipSlideLine(from, to, time);
                 yield return delay;
@@ -218,7 +218,7 @@ namespace zalredor
             isActing = true;
             WaitForSeconds delay = new WaitForSeconds(loopDelay);
             if (startDelay > 0f) { yield return new WaitForSeconds(startDelay); }
-            for (int i = 0; times < 0 || (times < 0 || i < times); i++)
+            for (int i = 0; times < 0 || i < times; i++)
             {
                 yield return _TipSlideLine(go.transform.position, to, time);
                 yield return delay;

@@ -52,7 +52,6 @@ namespace UnityEngine
         internal bool keep;
 
         public Transform transform { get; private set; }
-        public GameObject gameObject { get { return this; } }
 
         public GameObject(string name) : this(name, false) { }
 
